@@ -92,12 +92,11 @@ namespace ComSystem.Drivers.RENVAREX_SSIO
 
             System.Windows.Forms.NumericUpDown pobjUDTimeout = (System.Windows.Forms.NumericUpDown)base.ControlGet("udTimeout");
 
-            // Four or more characters are rejected outright, so Parse only sees at most three
-            // digits. Non-numeric or empty text would still make Parse throw.
-            if (pobjUDTimeout.Text.Length < 4)
+            // Four or more characters, empty text or text that is not an unsigned number go back
+            // to the last accepted value.
+            UInt32 dwVal;
+            if (pobjUDTimeout.Text.Length < 4 && UInt32.TryParse(pobjUDTimeout.Text, out dwVal))
             {
-                UInt32 dwVal = UInt32.Parse(pobjUDTimeout.Text);
-
                 // Timeout must be 1 to 127 on save; a value out of range goes back to the last
                 // accepted one.
                 if (bSave && (dwVal < 1 || 127 < dwVal))
@@ -118,10 +117,8 @@ namespace ComSystem.Drivers.RENVAREX_SSIO
 
             System.Windows.Forms.NumericUpDown pobjUDRetry = (System.Windows.Forms.NumericUpDown)base.ControlGet("udRetry");
 
-            if (pobjUDRetry.Text.Length < 4)
+            if (pobjUDRetry.Text.Length < 4 && UInt32.TryParse(pobjUDRetry.Text, out dwVal))
             {
-                UInt32 dwVal = UInt32.Parse(pobjUDRetry.Text);
-
                 // dwVal is unsigned, so only the upper limit of 255 can fail here.
                 if (bSave && (dwVal < 0 || 255 < dwVal))
                 {
@@ -141,10 +138,8 @@ namespace ComSystem.Drivers.RENVAREX_SSIO
             // since no starting value is given.
             System.Windows.Forms.NumericUpDown pobjUDTxWait = (System.Windows.Forms.NumericUpDown)base.ControlGet("udTxWait");
 
-            if (pobjUDTxWait.Text.Length < 4)
+            if (pobjUDTxWait.Text.Length < 4 && UInt32.TryParse(pobjUDTxWait.Text, out dwVal))
             {
-                UInt32 dwVal = UInt32.Parse(pobjUDTxWait.Text);
-
                 if (bSave && (dwVal < 0 || 255 < dwVal))
                 {
                     pobjUDTxWait.Text = decTxWaitOldVal.ToString();

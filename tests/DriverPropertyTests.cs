@@ -105,6 +105,19 @@ namespace ComSystem.Drivers.RENVAREX_SSIO.Tests
 			pTimeout.Value = 127;
 			pPanel.DoDataExchange(true);
 			Assert.Equal("127", Stored("[sio],timeout"));
+
+			// Cleared or signed text falls back too, on save and on load.
+			foreach (string strText in new string[] { "", "-" })
+			{
+				foreach (string strName in new string[] { "udTimeout", "udRetry", "udTxWait" })
+				{
+					pPanel.ControlGet(strName).Text = strText;
+				}
+				pPanel.DoDataExchange(strText == "");
+			}
+			Assert.Equal("127", Stored("[sio],timeout"));
+			Assert.Equal("7", Stored("[sio],retry"));
+			Assert.Equal("0", Stored("[sio],txwait"));
 		}
 
 		[Fact]
