@@ -127,16 +127,16 @@ namespace ComSystem.Drivers.RENVAREX_SSIO
 				if (bSave)
 				{
 					int idx;
-                    string senamutsu = string.Empty;
+                    string strZeroPad = string.Empty;
 
 					//転送する文字列の先頭に0を付ける
 					for (idx = txtExtAddress.Text.Length; idx < txtExtAddress.MaxLength; idx++)
 					{
-						senamutsu = senamutsu + '0';
+						strZeroPad = strZeroPad + '0';
 					}
-					if (senamutsu != String.Empty)
+					if (strZeroPad != String.Empty)
 					{
-						txtExtAddress.Text = senamutsu + txtExtAddress.Text;
+						txtExtAddress.Text = strZeroPad + txtExtAddress.Text;
 					}
 
                     // Keep the padded text as the fallback, since the padding assignment also runs
@@ -151,15 +151,15 @@ namespace ComSystem.Drivers.RENVAREX_SSIO
 				if (!bSave)
 				{
 					int idx;
-                    string senamutsu = string.Empty;
+                    string strZeroPad = string.Empty;
 
 					for (idx = txtExtAddress.Text.Length; idx < txtExtAddress.MaxLength; idx++)
 					{
-						senamutsu = senamutsu + '0';
+						strZeroPad = strZeroPad + '0';
 					}
-					if (senamutsu != String.Empty)
+					if (strZeroPad != String.Empty)
 					{
-						txtExtAddress.Text = senamutsu + txtExtAddress.Text;
+						txtExtAddress.Text = strZeroPad + txtExtAddress.Text;
 					}
 
                     try
@@ -188,14 +188,14 @@ namespace ComSystem.Drivers.RENVAREX_SSIO
 					DDX_Text(false, txtExtAddress, String.Format("[node],{0}", DefExtAddress));
 
 					int idx;
-                    string senamutsu = string.Empty;
+                    string strZeroPad = string.Empty;
 					for (idx = txtExtAddress.Text.Length; idx < txtExtAddress.MaxLength; idx++)
 					{
-						senamutsu = senamutsu + '0';
+						strZeroPad = strZeroPad + '0';
 					}
-					if (senamutsu != String.Empty)
+					if (strZeroPad != String.Empty)
 					{
-						txtExtAddress.Text = senamutsu + txtExtAddress.Text;
+						txtExtAddress.Text = strZeroPad + txtExtAddress.Text;
 					}
 
                     try
