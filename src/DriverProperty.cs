@@ -83,16 +83,16 @@ namespace ComSystem.Drivers.RENVAREX_SSIO
 		{
 			// Name and vendor are read from the String resource under this class's namespace in
 			// the running assembly.
-			string strProP =  this.GetType().Namespace + ".String";
-			ResourceManager ofResources = new ResourceManager(strProP, Assembly.GetExecutingAssembly());	
-			return (ofResources.GetString("Name"));
+			string strBaseName =  this.GetType().Namespace + ".String";
+			ResourceManager pResources = new ResourceManager(strBaseName, Assembly.GetExecutingAssembly());	
+			return (pResources.GetString("Name"));
 		}
 
 		public override object GetPropertyMakerName(UInt32 DriverID)
 		{
-			string strProP =  this.GetType().Namespace + ".String";
-			ResourceManager ofResources = new ResourceManager(strProP, Assembly.GetExecutingAssembly());	
-			return (ofResources.GetString("MakerName"));
+			string strBaseName =  this.GetType().Namespace + ".String";
+			ResourceManager pResources = new ResourceManager(strBaseName, Assembly.GetExecutingAssembly());	
+			return (pResources.GetString("MakerName"));
 		}
 
 	}
