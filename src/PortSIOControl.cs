@@ -34,8 +34,7 @@ namespace ComSystem.Drivers.RENVAREX_SSIO
             System.Windows.Forms.Button pobjButton = (System.Windows.Forms.Button)base.ControlGet("bnDefault");
             // Pins the default button to the bottom-right corner of this panel at its size after
             // resources are applied.
-            System.Drawing.Point MyPoint = new System.Drawing.Point(this.Size.Width - pobjButton.Size.Width, this.Size.Height - pobjButton.Size.Height);
-            pobjButton.Location = MyPoint;
+            pobjButton.Location = new System.Drawing.Point(this.Size.Width - pobjButton.Size.Width, this.Size.Height - pobjButton.Size.Height);
 
         }
 
