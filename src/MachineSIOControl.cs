@@ -165,7 +165,7 @@ namespace ComSystem.Drivers.RENVAREX_SSIO
                     try
                     {
                         UInt64 ret = Convert.ToUInt64(txtExtAddress.Text, 16);
-                        if (ret > 0xffffffff)
+                        if (ret > UInt32.MaxValue)
                         {
                             txtExtAddress.Text = strPreExtAddress;
                         }
@@ -201,7 +201,7 @@ namespace ComSystem.Drivers.RENVAREX_SSIO
                     try
                     {
                         UInt64 ret = Convert.ToUInt64(txtExtAddress.Text, 16);
-                        if (ret > 0xffffffff)
+                        if (ret > UInt32.MaxValue)
                         {
                             txtExtAddress.Text = strPreExtAddress;
                         }
@@ -247,7 +247,7 @@ namespace ComSystem.Drivers.RENVAREX_SSIO
 				// An empty string makes the conversion fail, which is why the catch tests for
 				// blank text before rolling back.
 				UInt64 ret = Convert.ToUInt64(txtExtAddress.Text, 16);
-				if (ret > 0xffffffff )
+				if (ret > UInt32.MaxValue)
 				{
 					// Setting Text here fires TextChanged again; the earlier value parses, so the
 					// repeat stops there.
